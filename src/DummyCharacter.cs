@@ -1,0 +1,19 @@
+using UnityEngine;
+
+using Analytics;
+using Constants;
+
+[RequireComponent(typeof(SpriteRenderer))]
+public class DummyCharacter : MonoBehaviour
+{
+
+	private SpriteRenderer spriterenderer;
+
+	public void setPreview(Sprite sprite){
+	
+		spriterenderer = GetComponent<SpriteRenderer> ();
+
+		spriterenderer.sprite = sprite;
+	
+	}
+}
