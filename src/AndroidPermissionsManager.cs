@@ -1,6 +1,6 @@
 using UnityEngine;
 using Platform.Android;
-using SaveLoad;
+using static SaveLoad;
 using Analytics;
 public class AndroidPermissionsManager : MonoBehaviour {
 

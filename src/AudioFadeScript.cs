@@ -50,10 +50,8 @@ public class AudioFadeScript : MonoBehaviour
 
     IEnumerator FadeAudioCoroutine(float timer, FADE_AUDIO fadeType, AudioSource audioSource, bool isDefaultBg = false)
     {
-        // Out goes volume 0 to 1 and In goes 1 to 0, opposite to the names; callers rely on this
-        // mapping.
-        float start = fadeType == FADE_AUDIO.Out ? 0f : 1f;
-        float end = fadeType == FADE_AUDIO.Out ? 1f : 0f;
+        float start = fadeType == FADE_AUDIO.Out ? 1f : 0f;
+        float end = fadeType == FADE_AUDIO.Out ? 0f : 1f;
         float i = 0f;
         // timer is seconds for the whole fade: 0.5 gives step 2, so the fade takes about 0.5 s
         // whatever the frame rate. A timer of 0 makes step infinite and ends after one pass.

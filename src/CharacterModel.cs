@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
-using SaveLoad;
+using static SaveLoad;
 using Analytics;
-using Constants;
+using static Constants;
 
 //Class added to serialize character (esp array) and save to player profile
 
@@ -14,7 +14,8 @@ public class CharacterModel
 	{
 		available,
 		unavailable,
-		charity
+		charity,
+		coin
 	}
 
 	public enum SPECIES{

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 using Analytics;
-using Constants;
+using static Constants;
 
 [Serializable]
 public class CharityModel

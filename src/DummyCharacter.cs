@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using Analytics;
-using Constants;
+using static Constants;
 
 [RequireComponent(typeof(SpriteRenderer))]
 public class DummyCharacter : MonoBehaviour

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Diagnostics;
 using Analytics;
 using Platform;
-using Constants;
-using SaveLoad;
+using static Constants;
+using static SaveLoad;
 
 
 public class FlurryAnalyticsManager : MonoBehaviour {

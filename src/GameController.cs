@@ -730,6 +730,11 @@ public class GameController : MonoBehaviour
             { "Time Interval", (intervalInSeconds / 60).ToString() }, { "Total Stars", (SaveLoad.PlayerProfile.Currency).ToString() }});
     }
 
+    public bool isShopActive()
+    {
+        return UI.getMenuState() == MenuScreen.State.INVENTORY;
+    }
+
     public bool isTimeGateRunning()
     {
         return timeKeeper.isTimeGateRunning();
@@ -1152,10 +1157,8 @@ public class GameController : MonoBehaviour
         {
             CharacterModel charModel = enumerator.Current.Value;
             i++;
-            // This compares the pet's PlayerName with the grant item. GrantCharityReward checks
-            // the grant item against dictionary keys instead, so the two only agree when key and
-            // PlayerName match.
-            if (charModel.PlayerName.Equals(CharityGift.GrantItem))
+            // The grant item is an inventory key, as in GrantCharityReward.
+            if (enumerator.Current.Key.Equals(CharityGift.GrantItem))
             {
                 break;
             }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
-using SaveLoad;
-using Result = UnityEngine.Purchasing.PurchaseProcessingResult;
+using static SaveLoad;
+using ProcessingResult = UnityEngine.Purchasing.PurchaseProcessingResult;
 
 public class IOSAndroidNativeIAP : IStoreListener, IAPInterface
 {
@@ -130,7 +130,7 @@ public class IOSAndroidNativeIAP : IStoreListener, IAPInterface
 		}
 	}
 
-	public Result ProcessPurchase (PurchaseEventArgs e)
+	public ProcessingResult ProcessPurchase (PurchaseEventArgs e)
 	{
 		Debug.Log ("Purchase OK: " + e.purchasedProduct.definition.id + "store Id " + e.purchasedProduct.definition.storeSpecificId);
 		Debug.Log ("Receipt: " + e.purchasedProduct.receipt);
@@ -173,7 +173,7 @@ public class IOSAndroidNativeIAP : IStoreListener, IAPInterface
 		}
 
 		Debug.Log ("################# PurchaseProcessingResult.Complete");
-		return Result.Complete;
+		return ProcessingResult.Complete;
 	}
 	static Dictionary<string, int> sk;
 
@@ -219,7 +219,7 @@ public class IOSAndroidNativeIAP : IStoreListener, IAPInterface
 
 			//Inventory
 
-			Inventory.IsCharityCharacterGranted = true;
+			SaveLoad.Inventory.IsCharityCharacterGranted = true;
 
 			PlayerProfile.Currency += 100; //100 Stars
 
@@ -250,7 +250,7 @@ public class IOSAndroidNativeIAP : IStoreListener, IAPInterface
 
 			// Characters granted
 
-			Inventory.IsCharityCharacterGranted = true;
+			SaveLoad.Inventory.IsCharityCharacterGranted = true;
 
 		}
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using BSG.Analytics;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using Analytics;
-using Constants;
+using static Constants;
 
 public static class RectTransformExtension
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using BSG.Analytics;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BSG.Analytics;
 using System.Collections.Generic;
 
 public class ReviewScript : MonoBehaviour {

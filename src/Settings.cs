@@ -1,5 +1,4 @@
 using UnityEngine;
-using BSG.Analytics;
 using UnityEngine.UI;
 
 /// <summary>

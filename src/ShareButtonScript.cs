@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Socialize;
 using UnityEngine.UI;
 
 public class ShareButtonScript : MonoBehaviour {

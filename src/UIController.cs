@@ -887,7 +887,7 @@ public class UIController : MonoBehaviour {
 
 	public void		HomeButtonClicked() {
 		// Any open review panel is closed whatever the state.
-		review.ExitReview ();
+		if (review.gameObject.activeSelf) review.ExitReview ();
 		if(GameController.instance.GameState == GameController.GAMESTATE.MENU) 
 		{
 			if(menu.MenuState ==  MenuScreen.State.BOOPEMALL)

@@ -78,15 +78,15 @@ public class UnlockCharacters : MonoBehaviour
                 if (characterObj != null)
                 {
                     GameController.instance.BlockCharacterScroll = false;
-                    GameController.instance.startTimeGate(character);
+                    GameController.instance.addGameObject(character);
                 }
                 else
                 {
                     downloadCharacter(character.name);
                 }
 
-                // Reads Currency after the call; the logged total may already reflect the unlock
-                // if startTimeGate deducts stars.
+                // Reads Currency after the call; the logged total already reflects the stars
+                // addGameObject deducts.
                 GameController.instance.LogEvent("Unlock Character Confirmed",
                     new Dictionary<string, string> {
                         {"Total Stars", "" + SaveLoad.PlayerProfile.Currency},
