@@ -38,13 +38,13 @@ public class Host
 		get { return Path.Combine(AppContext.BaseDirectory, "server") + Path.DirectorySeparatorChar; }
 	}
 
-	/// <summary>Maps the example hosts to the server folder.</summary>
+	/// <summary>Maps the example hosts and the currency conversion service to the server folder.</summary>
 	public static string DefaultUrlMap
 	{
 		get
 		{
 			string to = "file://" + ServerDir;
-			return "https://config.example/=" + to + ";https://cdn.example/=" + to;
+			return "https://config.example/=" + to + ";https://cdn.example/=" + to + ";http://www.lanmetia.com/=" + to;
 		}
 	}
 

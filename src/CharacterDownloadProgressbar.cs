@@ -407,6 +407,7 @@ public class CharacterDownloadProgressbar : MonoBehaviour {
         // The cost is fetched again here instead of reusing the one shown in the dialog, so the
         // amount taken is whatever getCostToFastForward returns at confirmation time.
         SaveLoad.PlayerProfile.Currency -= GameController.instance.getCostToFastForward();
+        GameController.instance.UI.UpdateCurrency();
         GameController.instance.fastForwardUnlock(characterName);
     }
 

@@ -750,6 +750,7 @@ public class GameController : MonoBehaviour
     private void deductCurrency(int price)
     {
         SaveLoad.PlayerProfile.Currency -= price;
+        UI.UpdateCurrency();
         updateCharacterPrices();
         updateCharacterTimeGateValues();
     }

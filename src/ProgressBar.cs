@@ -234,6 +234,7 @@ public class ProgressBar : MonoBehaviour {
 				// Currency is added one per shown star, after its move animation starts.
 				SaveLoad.PlayerProfile.Currency ++;
                 SaveLoad.Inventory.Characters[GameController.instance.ActiveCharacter.name].CurrencyEarned ++;
+                GameController.instance.UI.UpdateCurrency();
 			}
 		}
 

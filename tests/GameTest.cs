@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the player on a fresh data folder (as a new install) and drives it with the player's commands.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "boop-test-" + Guid.NewGuid().ToString("N"));
+	protected Host host;
+
+	protected GameTest()
+	{
+		Directory.CreateDirectory(dataDir);
+		Restart();
+	}
+
+	/// <summary>Starts the app (again) on the same data folder.</summary>
+	protected void Restart(string urlMap = null)
+	{
+		host = new Host(dataDir, urlMap);
+		host.Start();
+		UnityEngine.Random.InitState(7);
+	}
+
+	/// <summary>Runs player commands, one a line, and returns what they printed.</summary>
+	protected string Run(string commands)
+	{
+		return host.Run(commands);
+	}
+
+	/// <summary>From a fresh start: the menu once the first scroll has ended.</summary>
+	protected string ToMenu()
+	{
+		return Run("wait 10\nshow");
+	}
+
+	/// <summary>Marks the first-play tutorial as seen, as finishing it does.</summary>
+	protected void SkipTutorial()
+	{
+		SaveLoad.GameSettings.TutorialShown = true;
+	}
+
+	/// <summary>Holds until the finger is within reach of the nose (the perfect spot) and releases.</summary>
+	protected string BoopOnNose()
+	{
+		Run("hold");
+		for (int i = 0; i < 300 && Vector2.Distance(host.Scene.Hand.FingerTipPosition, GameController.instance.nosePosition) > 0.3f; i++)
+		{
+			Engine.Step();
+		}
+		return Run("release\nshow");
+	}
+
+	/// <summary>Holds for a moment and releases while the hand is still far from the pet.</summary>
+	protected string Miss()
+	{
+		return Run("hold\nwait 0.2\nrelease\nshow");
+	}
+
+	public void Dispose()
+	{
+		Assert.Empty(Engine.LoggedExceptions);
+		Engine.Reset();
+		Directory.Delete(dataDir, true);
+	}
+}
