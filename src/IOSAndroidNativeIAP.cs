@@ -254,6 +254,8 @@ public class IOSAndroidNativeIAP : IStoreListener, IAPInterface
 
 		}
 
+		GameController.instance.UI.UpdateCurrency ();
+
 		string purchasedItem = productId != null ? productId : "N/A";
 
 

@@ -981,7 +981,7 @@ public class UIController : MonoBehaviour {
 					HideHomeButton();
 				}
 			}
-			else if(menu.MenuState == MenuScreen.State.INVENTORY  ||  menu.MenuState == MenuScreen.State.SETTINGS || menu.MenuState==MenuScreen.State.CHARITY)
+			else if(menu.MenuState == MenuScreen.State.INVENTORY  ||  menu.MenuState == MenuScreen.State.SETTINGS || menu.MenuState==MenuScreen.State.CHARITY || menu.MenuState == MenuScreen.State.INFO)
             {
                 // handle back from a sub-menu screens
                 menu.HomeButtonPressed();

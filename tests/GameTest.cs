@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>Starts the app (again) on the same data folder.</summary>
 	protected void Restart(string urlMap = null)
 	{
+		Assert.Empty(Engine.LoggedExceptions);
 		host = new Host(dataDir, urlMap);
 		host.Start();
 		UnityEngine.Random.InitState(7);
@@ -60,6 +61,16 @@ public abstract class GameTest : IDisposable
 	protected string Miss()
 	{
 		return Run("hold\nwait 0.2\nrelease\nshow");
+	}
+
+	/// <summary>Presses that button (Play or PlayAgain), misses three times and waits for the result's buttons.</summary>
+	protected string PlayToResult(string button = "Play")
+	{
+		Run("click " + button + "\nwait 2");
+		Miss();
+		Miss();
+		Miss();
+		return Run("wait 5\nshow");
 	}
 
 	public void Dispose()
