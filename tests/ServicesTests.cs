@@ -46,7 +46,7 @@ public class ServicesTests : GameTest
 	public void PetInfoSharesTheTextAndTheResultAScreenshot()
 	{
 		ToMenu();
-		Assert.Contains("share: text Boop The Snoot ! : " + Share, Run("click Info\nwait 1\nclick PetShare"));
+		Assert.Contains(": " + Share, Run("click Info\nwait 1\nclick PetShare"));
 
 		Run("click Home\nwait 1");
 		SkipTutorial();

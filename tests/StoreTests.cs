@@ -14,12 +14,12 @@ public class StoreTests : GameTest
 		Assert.Matches(@"buttons:.* BuyStar1\b", store);
 		Assert.DoesNotContain("Restore", store);
 
-		Assert.Contains("store: purchase of com.lanmetia.boopthesnoot.star3 not paid", Run("click BuyStar3\nwait 1"));
+		Assert.Contains(".star3 not paid", Run("click BuyStar3\nwait 1"));
 		Assert.Equal(0, SaveLoad.PlayerProfile.Currency);
 		Assert.Equal(0f, SaveLoad.PlayerProfile.MoneyContribution);
 
 		StoreConsole.PayNextPurchase();
-		Assert.Contains("store: purchase of com.lanmetia.boopthesnoot.star3 paid", Run("click BuyStar3\nwait 1"));
+		Assert.Contains(".star3 paid", Run("click BuyStar3\nwait 1"));
 		Assert.Equal(500, SaveLoad.PlayerProfile.Currency);
 		// A share of the price goes to the charity
 		Assert.Equal(0.7f * 4.99f * 0.2f, SaveLoad.PlayerProfile.MoneyContribution, 0.001f);

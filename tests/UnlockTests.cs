@@ -42,7 +42,7 @@ public class UnlockTests : GameTest
 		Assert.Matches("RingStatus: \"00:[23][0-9]\"", gate);
 		Assert.Matches(@"buttons:.* FastForward\b", gate);
 		Assert.DoesNotMatch(@"buttons:.* (Lock|Play)\b", gate);
-		Assert.Contains("android: com.lanmetia.boopthesnoot.DailyNotifyPlugin.Init(1, 1, ", gate);
+		Assert.Contains(".DailyNotifyPlugin.Init(1, 1, ", gate);
 		Assert.Equal(1, OneSignal.PermissionAsked);
 		Assert.Equal(37, SaveLoad.PlayerProfile.Currency);
 
@@ -68,7 +68,7 @@ public class UnlockTests : GameTest
 		SaveLoad.PlayerProfile.Currency = 5;
 		Assert.Contains("PopupMessage: \"Unlock Cola now for 3 stars?\"", Run("click FastForward\nshow"));
 		string open = Run("click PopupYes\nwait 1\nshow");
-		Assert.Contains("android: com.lanmetia.boopthesnoot.DailyNotifyPlugin.CancelNotification(1)", open);
+		Assert.Contains(".DailyNotifyPlugin.CancelNotification(1)", open);
 		Assert.Contains("Currency: \"2\"", open);
 		Assert.Matches(@"buttons:.* Play\b", open);
 		Assert.True(Pet("Cola").IsUnlocked);

@@ -39,14 +39,11 @@ namespace Analytics
 		{
 			Events.Clear();
 			SessionStarted = false;
-			FlurryAndroid.LogEnabled = false;
 		}
 	}
 
 	public static class FlurryAndroid
 	{
-		public static bool LogEnabled;
-
-		public static void SetLogEnabled(bool enabled) { LogEnabled = enabled; }
+		public static void SetLogEnabled(bool enabled) { }
 	}
 }

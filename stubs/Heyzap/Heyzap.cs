@@ -7,18 +7,14 @@ namespace Heyzap
 	{
 		public const int FLAG_NO_OPTIONS = 0;
 
-		public static bool Started;
-
 		public static void Start(string publisherId, int flags)
 		{
-			Started = true;
 			Console.WriteLine("ads: started");
 		}
 
 		// Clears every ads record.
 		public static void Reset()
 		{
-			Started = false;
 			HZBannerAd.IsShowing = false;
 			HZInterstitialAd.ShownCount = 0;
 		}
@@ -26,7 +22,6 @@ namespace Heyzap
 
 	public class HZBannerShowOptions
 	{
-		public const string POSITION_TOP = "top";
 		public const string POSITION_BOTTOM = "bottom";
 
 		public string Position = POSITION_BOTTOM;

@@ -4,29 +4,26 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
+	public enum ProductType { Consumable, NonConsumable }
 
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum PurchaseProcessingResult { Complete }
 
 	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-		UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
+		PaymentDeclined
 	}
 
 	public class ProductDefinition
 	{
 		public string id;
 		public string storeSpecificId;
-		public ProductType type;
 
 		public ProductDefinition(string id, string storeSpecificId, ProductType type)
 		{
 			this.id = id;
 			this.storeSpecificId = storeSpecificId;
-			this.type = type;
 		}
 	}
 
@@ -34,7 +31,6 @@ namespace UnityEngine.Purchasing
 	{
 		public decimal localizedPrice;
 		public string isoCurrencyCode;
-		public string localizedPriceString;
 	}
 
 	public class Product
@@ -42,7 +38,6 @@ namespace UnityEngine.Purchasing
 		public ProductDefinition definition;
 		public ProductMetadata metadata;
 		public string receipt;
-		public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 	}
 
 	public class ProductCollection

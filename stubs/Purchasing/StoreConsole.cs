@@ -1,7 +1,6 @@
 // Stands in for the store's developer console: product prices, and a test's payment for the next purchase.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityEngine.Purchasing
 {
@@ -54,8 +53,7 @@ namespace UnityEngine.Purchasing
 				definition = definition,
 				metadata = new ProductMetadata {
 					localizedPrice = p.amount,
-					isoCurrencyCode = p.currency,
-					localizedPriceString = p.amount.ToString("0.00", CultureInfo.InvariantCulture) + " " + p.currency
+					isoCurrencyCode = p.currency
 				}
 			};
 		}

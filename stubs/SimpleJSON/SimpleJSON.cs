@@ -159,8 +159,6 @@ namespace SimpleJSON
 		private readonly List<string> keys = new List<string>();
 		private readonly Dictionary<string, JSONNode> dict = new Dictionary<string, JSONNode>();
 
-		public override int Count { get { return keys.Count; } }
-
 		// Keys in document order.
 		public IEnumerable<string> Keys { get { return keys; } }
 
@@ -169,10 +167,6 @@ namespace SimpleJSON
 				JSONNode n;
 				return aKey != null && dict.TryGetValue(aKey, out n) ? n : new JSONNode();
 			}
-		}
-
-		public override JSONNode this[int aIndex] {
-			get { return aIndex >= 0 && aIndex < keys.Count ? dict[keys[aIndex]] : new JSONNode(); }
 		}
 
 		public override JSONClass AsObject { get { return this; } }

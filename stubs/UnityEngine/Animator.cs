@@ -23,16 +23,6 @@ namespace UnityEngine
             this.name = name;
             this.length = length;
         }
-
-        public bool isLooping
-        {
-            get { return loop; }
-        }
-
-        public void AddEvent(AnimationEvent evt)
-        {
-            events.Add(evt);
-        }
     }
 
     public sealed class AnimationEvent
@@ -58,7 +48,6 @@ namespace UnityEngine
     public enum AnimatorUpdateMode
     {
         Normal = 0,
-        AnimatePhysics = 1,
         UnscaledTime = 2
     }
 
@@ -81,29 +70,14 @@ namespace UnityEngine
                 Begin(clip, 0f);
         }
 
-        public IList<AnimationClip> clips
-        {
-            get { return m_Clips.AsReadOnly(); }
-        }
-
         public string CurrentClipName
         {
             get { return m_Current == null ? null : m_Current.name; }
         }
 
-        public float CurrentClipTime
-        {
-            get { return m_Time; }
-        }
-
         public void Play(string stateName)
         {
             Play(stateName, -1, float.NegativeInfinity);
-        }
-
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, float.NegativeInfinity);
         }
 
         public void Play(string stateName, int layer, float normalizedTime)

@@ -109,13 +109,9 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
         OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
+        Android = 11
     }
 
     public enum SystemLanguage
@@ -123,8 +119,7 @@ namespace UnityEngine
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
         Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
         Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
-        Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
-        ChineseTraditional, Unknown
+        Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
     }
 
     public static class Application
@@ -138,29 +133,9 @@ namespace UnityEngine
             get { return RuntimePlatform.Android; }
         }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
         public static string bundleIdentifier
         {
             get { return "com.example.game"; }
-        }
-
-        public static string identifier
-        {
-            get { return bundleIdentifier; }
-        }
-
-        public static string version
-        {
-            get { return "1.0"; }
         }
 
         public static int targetFrameRate { get; set; } = -1;
@@ -177,16 +152,6 @@ namespace UnityEngine
             {
                 Directory.CreateDirectory(Settings.dataDir);
                 return Settings.dataDir;
-            }
-        }
-
-        public static string temporaryCachePath
-        {
-            get
-            {
-                string path = Path.Combine(Settings.dataDir, "cache");
-                Directory.CreateDirectory(path);
-                return path;
             }
         }
 
@@ -228,11 +193,6 @@ namespace UnityEngine
             get { return Settings.screenHeight; }
         }
 
-        public static float dpi
-        {
-            get { return 420f; }
-        }
-
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 
@@ -247,31 +207,11 @@ namespace UnityEngine
         {
             get { return "Generic Android Phone"; }
         }
-
-        public static string deviceUniqueIdentifier
-        {
-            get { return "00000000000000000000000000000000"; }
-        }
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Menu = 319,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325
+        Escape = 27
     }
 
     // A single touch seen as mouse button 0; the host sets it, each Step derives the edges.
@@ -342,11 +282,6 @@ namespace UnityEngine
         {
             return s_KeysDown.Contains(key);
         }
-
-        public static int touchCount
-        {
-            get { return s_Held || s_Up ? 1 : 0; }
-        }
     }
 
     // Log lines go to standard error, so standard output stays the screen.
@@ -355,16 +290,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.Error.WriteLine(message ?? "Null");
-        }
-
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
         }
 
         public static void LogWarning(object message)
@@ -387,11 +312,6 @@ namespace UnityEngine
             LogError(message);
         }
 
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            LogError(string.Format(format, args));
-        }
-
         public static void LogException(Exception exception)
         {
             Console.Error.WriteLine("exception: " + exception);
@@ -400,18 +320,6 @@ namespace UnityEngine
         public static void LogException(Exception exception, Object context)
         {
             LogException(exception);
-        }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-                LogError("Assertion failed");
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-                LogError("Assertion failed: " + message);
         }
     }
 
@@ -443,11 +351,6 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
-
         public override string ToString()
         {
             return text;
@@ -461,11 +364,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         // A registered asset (prefab) of that path, or a text file "Resources/<path>.json" (or .txt)
@@ -490,10 +388,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static void UnloadUnusedAssets()
-        {
         }
     }
 }

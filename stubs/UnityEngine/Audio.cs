@@ -28,7 +28,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public bool playOnAwake;
         float m_Volume = 1f;
         public float pitch = 1f;
@@ -45,11 +44,6 @@ namespace UnityEngine
         public bool isPlaying
         {
             get { return m_Playing; }
-        }
-
-        public float time
-        {
-            get { return m_PlayTime; }
         }
 
         public void Play()
@@ -69,25 +63,6 @@ namespace UnityEngine
         {
             m_Playing = false;
             m_PlayTime = 0f;
-        }
-
-        public void Pause()
-        {
-            m_Playing = false;
-        }
-
-        public void UnPause()
-        {
-            if (clip != null && isActiveAndEnabled)
-                m_Playing = true;
-        }
-
-        public void PlayOneShot(AudioClip oneShot)
-        {
-        }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale)
-        {
         }
 
         internal void Advance(float dt)
@@ -139,11 +114,6 @@ namespace UnityEngine
             get { return m_Playing; }
         }
 
-        public bool isStopped
-        {
-            get { return !m_Playing; }
-        }
-
         public void Play()
         {
             Play(true);
@@ -176,10 +146,6 @@ namespace UnityEngine
                 foreach (ParticleSystem child in gameObject.GetComponentsInChildren<ParticleSystem>(true))
                     child.m_Playing = false;
             }
-        }
-
-        public void Clear()
-        {
         }
 
         internal override void OnBecameDormant()

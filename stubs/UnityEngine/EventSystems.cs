@@ -5,10 +5,6 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
     }
 
     // The host sets what the pointer is over and which object is selected while it presses a UI button.
@@ -47,11 +43,6 @@ namespace UnityEngine.EventSystems
         }
 
         public bool IsPointerOverGameObject()
-        {
-            return pointerOverUI;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
         {
             return pointerOverUI;
         }

@@ -6,7 +6,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     // Persistent listeners are the scene's bindings (copied by Instantiate, kept by RemoveAllListeners);
     // runtime listeners are the ones code adds. Persistent ones run first, as in Unity.
@@ -14,11 +13,6 @@ namespace UnityEngine.Events
     {
         internal readonly List<Delegate> m_Persistent = new List<Delegate>();
         internal readonly List<Delegate> m_Runtime = new List<Delegate>();
-
-        public int GetPersistentEventCount()
-        {
-            return m_Persistent.Count;
-        }
 
         public void RemoveAllListeners()
         {
@@ -55,11 +49,6 @@ namespace UnityEngine.Events
             m_Runtime.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_Runtime.Remove(call);
-        }
-
         public void AddPersistentListener(UnityAction call)
         {
             m_Persistent.Add(call);
@@ -74,16 +63,6 @@ namespace UnityEngine.Events
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call)
-        {
-            m_Runtime.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_Runtime.Remove(call);
-        }
-
         public void AddPersistentListener(UnityAction<T0> call)
         {
             m_Persistent.Add(call);

@@ -20,11 +20,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceID;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -61,11 +56,6 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static implicit operator bool(Object exists)
-        {
-            return exists != null;
-        }
-
         internal Object ShallowCopy()
         {
             Object copy = (Object)MemberwiseClone();
@@ -79,49 +69,9 @@ namespace UnityEngine
             return Cloner.Instantiate(original, null, false, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, false, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
         }
 
         // ---- Destroy ----
@@ -131,12 +81,6 @@ namespace UnityEngine
         {
             if ((object)obj != null)
                 Engine.QueueDestroy(obj);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if ((object)obj != null)
-                Engine.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -157,14 +101,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in FindLive(typeof(T)))
-                list.Add((T)o);
-            return list.ToArray();
-        }
-
         static IEnumerable<Object> FindLive(Type type)
         {
             foreach (GameObject go in Engine.objects.ToArray())
@@ -180,12 +116,6 @@ namespace UnityEngine
                 }
             }
         }
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
     }
 
     public sealed class GameObject : Object
@@ -204,12 +134,6 @@ namespace UnityEngine
             this.name = name;
             AttachTransform(new Transform());
             Engine.objects.Add(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
         }
 
         // For Instantiate: an object with the given transform and no lifecycle.
@@ -257,13 +181,6 @@ namespace UnityEngine
         public bool activeInHierarchy
         {
             get { return IsLive; }
-        }
-
-        [Obsolete("use activeSelf or activeInHierarchy")]
-        public bool active
-        {
-            get { return IsLive; }
-            set { SetActive(value); }
         }
 
         internal bool IsLive
@@ -394,52 +311,10 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && c.GetType().Name == type)
-                    return c;
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && c is T t)
-                    list.Add(t);
-            }
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c))
-                    list.Add(c);
-            }
-            return list.ToArray();
-        }
-
         // Self first, then children depth first; inactive objects are searched too.
         public T GetComponentInChildren<T>()
         {
             return (T)(object)GetComponentInChildren(typeof(T), true);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, true);
         }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -482,50 +357,6 @@ namespace UnityEngine
             foreach (Transform child in transform.m_Children)
                 child.gameObject.CollectInChildren(list, includeInactive);
         }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.m_Parent)
-            {
-                Component c = t.gameObject.GetComponent(typeof(T));
-                if (c != null)
-                    return (T)(object)c;
-            }
-            return default(T);
-        }
-
-        // ---- messages ----
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        // Calls the method on every script of this object (disabled scripts too); not on inactive objects.
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            if (IsLive)
-            {
-                foreach (Component c in m_Components.ToArray())
-                {
-                    if (c is MonoBehaviour mb && !mb.m_Destroyed)
-                        received |= Messages.SendWithArgument(mb, methodName, value);
-                }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!", this);
-        }
     }
 
     public class Component : Object
@@ -549,11 +380,6 @@ namespace UnityEngine
             set { m_GameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return "Untagged"; }
-        }
-
         // Engine hooks for built-in components when their object becomes active or inactive.
         internal virtual void OnBecameLive()
         {
@@ -566,56 +392,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return m_GameObject.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return m_GameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return m_GameObject.GetComponentsInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return m_GameObject.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_GameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_GameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_GameObject.SendMessage(methodName, value, options);
         }
     }
 
@@ -651,11 +427,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Awoken;
         [NonSerialized] internal bool m_Started;
         [NonSerialized] internal bool m_EnableNotified;
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
 
         // ---- coroutines ----
 
@@ -702,11 +473,6 @@ namespace UnityEngine
             Engine.invokes.Add(new InvokeEntry { target = this, methodName = methodName, due = Time.s_Time + time, rate = repeatRate });
         }
 
-        public void CancelInvoke()
-        {
-            Cancel(null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Cancel(methodName);
@@ -722,16 +488,6 @@ namespace UnityEngine
                     Engine.invokes.Remove(e);
                 }
             }
-        }
-
-        public bool IsInvoking()
-        {
-            return Engine.invokes.Exists(e => ReferenceEquals(e.target, this));
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.invokes.Exists(e => ReferenceEquals(e.target, this) && e.methodName == methodName);
         }
     }
 

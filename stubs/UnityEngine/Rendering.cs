@@ -13,27 +13,10 @@ namespace UnityEngine
         {
             this.name = name;
         }
-
-        public Texture2D texture { get; set; }
     }
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
-        public string sortingLayerName = "Default";
-        public int sortingOrder;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
-
-        public bool isVisible
-        {
-            get { return m_Enabled && gameObject.IsLive; }
-        }
-
         public virtual Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.zero); }
@@ -44,8 +27,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
 
         // Every sprite is one world unit square, so the size is the object's scale (zero without a sprite).
         public override Bounds bounds
@@ -62,68 +43,26 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        internal int m_Width;
-        internal int m_Height;
-
-        public int width
-        {
-            get { return m_Width; }
-            set { m_Width = value; }
-        }
-
-        public int height
-        {
-            get { return m_Height; }
-            set { m_Height = value; }
-        }
     }
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7
+        RGB24 = 3
     }
 
-    // Holds its size only; ReadPixels reads nothing, as there is no screen.
+    // ReadPixels reads nothing, as there is no screen.
     public class Texture2D : Texture
     {
-        public readonly TextureFormat format;
-
-        public Texture2D(int width, int height)
-            : this(width, height, TextureFormat.RGBA32, true)
-        {
-        }
-
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            m_Width = width;
-            m_Height = height;
-            format = textureFormat;
         }
 
         public void ReadPixels(Rect source, int destX, int destY)
         {
         }
 
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
-        {
-        }
-
         public void Apply()
         {
-        }
-
-        public void Apply(bool updateMipmaps)
-        {
-        }
-
-        public byte[] EncodeToPNG()
-        {
-            return new byte[0];
         }
     }
 
@@ -132,10 +71,6 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
-        public Color backgroundColor = Color.black;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         [NonSerialized] float m_Aspect = -1f;
 
         // The first enabled camera of an active object; a default one is made if there is none.
@@ -160,21 +95,6 @@ namespace UnityEngine
             set { m_Aspect = value; }
         }
 
-        public void ResetAspect()
-        {
-            m_Aspect = -1f;
-        }
-
-        public int pixelWidth
-        {
-            get { return Screen.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return Screen.height; }
-        }
-
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 c = transform.position;
@@ -182,21 +102,6 @@ namespace UnityEngine
             float sx = ((position.x - c.x) / halfW + 1f) * 0.5f * Screen.width;
             float sy = ((position.y - c.y) / halfH + 1f) * 0.5f * Screen.height;
             return new Vector3(sx, sy, position.z - c.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Vector3 c = transform.position;
-            float halfH = orthographicSize, halfW = orthographicSize * aspect;
-            float wx = (position.x / Screen.width * 2f - 1f) * halfW + c.x;
-            float wy = (position.y / Screen.height * 2f - 1f) * halfH + c.y;
-            return new Vector3(wx, wy, position.z + c.z);
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            Vector3 p = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-            return new Ray(p, transform.forward);
         }
     }
 }

@@ -22,23 +22,6 @@ namespace UnityEngine
             Record(methodName, args);
         }
 
-        public ReturnType Call<ReturnType>(string methodName, params object[] args)
-        {
-            Record(methodName, args);
-            return default(ReturnType);
-        }
-
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Record(methodName, args);
-        }
-
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
-        {
-            Record(methodName, args);
-            return default(ReturnType);
-        }
-
         void Record(string methodName, object[] args)
         {
             string call = m_ClassName + "." + methodName + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => a == null ? "null" : a.ToString())) + ")";
@@ -111,16 +94,6 @@ namespace UnityEngine
                 get { return m_Authenticated; }
             }
 
-            public string userName
-            {
-                get { return m_Authenticated ? "Player" : string.Empty; }
-            }
-
-            public string id
-            {
-                get { return m_Authenticated ? "player-1" : "0"; }
-            }
-
             public void Authenticate(Action<bool> callback)
             {
                 m_Authenticated = SignInSucceeds;
@@ -137,8 +110,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         bool authenticated { get; }
-        string userName { get; }
-        string id { get; }
         void Authenticate(Action<bool> callback);
     }
 }

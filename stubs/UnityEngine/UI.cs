@@ -20,8 +20,6 @@ namespace UnityEngine
         public bool overrideSorting;
         public string sortingLayerName = "Default";
         public int sortingOrder;
-        public float planeDistance = 100f;
-        public float scaleFactor = 1f;
     }
 }
 
@@ -31,49 +29,16 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] Color m_Color = Color.white;
-        public bool raycastTarget = true;
 
         public virtual Color color
         {
             get { return m_Color; }
             set { m_Color = value; }
         }
-
-        public RectTransform rectTransform
-        {
-            get { return transform as RectTransform; }
-        }
-
-        public Canvas canvas
-        {
-            get { return GetComponentInParent<Canvas>(); }
-        }
-
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            Color c = m_Color;
-            c.a = alpha;
-            m_Color = c;
-        }
-
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            m_Color = useAlpha ? targetColor : new Color(targetColor.r, targetColor.g, targetColor.b, m_Color.a);
-        }
-
-        public virtual void SetAllDirty()
-        {
-        }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
-    }
-
-    public enum TextAnchor
-    {
-        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
     }
 
     public class Text : MaskableGraphic
@@ -81,11 +46,6 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = string.Empty;
         public int fontSize = 14;
         public bool resizeTextForBestFit;
-        public int resizeTextMinSize = 10;
-        public int resizeTextMaxSize = 40;
-        public bool supportRichText = true;
-        public TextAnchor alignment = TextAnchor.UpperLeft;
-        public float lineSpacing = 1f;
 
         public virtual string text
         {
@@ -97,12 +57,7 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
-        public Sprite overrideSprite;
         public Type type = Type.Simple;
-        public bool preserveAspect;
-        public FillMethod fillMethod = FillMethod.Radial360;
-        public bool fillClockwise = true;
-        public int fillOrigin;
         [SerializeField] float m_FillAmount = 1f;
 
         public float fillAmount
@@ -111,18 +66,9 @@ namespace UnityEngine.UI
             set { m_FillAmount = Mathf.Clamp01(value); }
         }
 
-        public void SetNativeSize()
-        {
-        }
-
         public enum Type
         {
-            Simple, Sliced, Tiled, Filled
-        }
-
-        public enum FillMethod
-        {
-            Horizontal, Vertical, Radial90, Radial180, Radial360
+            Simple, Filled
         }
     }
 
@@ -130,12 +76,6 @@ namespace UnityEngine.UI
     public struct ColorBlock
     {
         public Color normalColor;
-        public Color highlightedColor;
-        public Color pressedColor;
-        public Color selectedColor;
-        public Color disabledColor;
-        public float colorMultiplier;
-        public float fadeDuration;
 
         public static ColorBlock defaultColorBlock
         {
@@ -143,12 +83,6 @@ namespace UnityEngine.UI
             {
                 ColorBlock c;
                 c.normalColor = new Color32(255, 255, 255, 255);
-                c.highlightedColor = new Color32(245, 245, 245, 255);
-                c.pressedColor = new Color32(200, 200, 200, 255);
-                c.selectedColor = new Color32(245, 245, 245, 255);
-                c.disabledColor = new Color32(200, 200, 200, 128);
-                c.colorMultiplier = 1f;
-                c.fadeDuration = 0.1f;
                 return c;
             }
         }
@@ -159,7 +93,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] bool m_Interactable = true;
         [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
-        public Graphic targetGraphic;
 
         public bool interactable
         {
@@ -171,22 +104,6 @@ namespace UnityEngine.UI
         {
             get { return m_Colors; }
             set { m_Colors = value; }
-        }
-
-        public Image image
-        {
-            get { return targetGraphic as Image; }
-            set { targetGraphic = value; }
-        }
-
-        public virtual bool IsInteractable()
-        {
-            return m_Interactable;
-        }
-
-        public virtual void Select()
-        {
-            EventSystem.current.SetSelectedGameObject(gameObject);
         }
     }
 
@@ -213,8 +130,6 @@ namespace UnityEngine.UI
         [SerializeField] bool m_WholeNumbers;
         [SerializeField] float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
-        public RectTransform fillRect;
-        public RectTransform handleRect;
 
         public float minValue
         {
@@ -253,21 +168,10 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
-            set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-        }
-
         public SliderEvent onValueChanged
         {
             get { return m_OnValueChanged; }
             set { m_OnValueChanged = value; }
-        }
-
-        public void SetValueWithoutNotify(float input)
-        {
-            m_Value = Clamp(input);
         }
 
         void Set(float input)

@@ -36,11 +36,6 @@ namespace UnityEngine
                 StartGet(target);
         }
 
-        public string url
-        {
-            get { return m_Url; }
-        }
-
         public bool isDone
         {
             get { return m_Done; }
@@ -184,29 +179,6 @@ namespace UnityEngine
             });
         }
 
-        // Host: HTTP requests still running.
-        public static int PendingCount
-        {
-            get
-            {
-                lock (s_Pending)
-                    return s_Pending.Count;
-            }
-        }
-
-        // Host: blocks until every running request has finished (or the timeout passes); true if none is left.
-        public static bool WaitForPending(float timeoutSeconds = 10f)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(timeoutSeconds);
-            while (PendingCount > 0)
-            {
-                if (DateTime.UtcNow >= end)
-                    return false;
-                Thread.Sleep(5);
-            }
-            return true;
-        }
-
         // Like Unity: spaces become '+', letters, digits and -_.~ are kept, every other UTF-8 byte is %XX.
         public static string EscapeURL(string s)
         {
@@ -231,11 +203,6 @@ namespace UnityEngine
             return sb.ToString();
         }
 
-        public static string UnEscapeURL(string s)
-        {
-            return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' '));
-        }
-
         static List<KeyValuePair<string, string>> ReadMap()
         {
             List<KeyValuePair<string, string>> map = new List<KeyValuePair<string, string>>();
@@ -249,12 +216,6 @@ namespace UnityEngine
                     map.Add(new KeyValuePair<string, string>(entry.Substring(0, eq).Trim(), entry.Substring(eq + 1).Trim()));
             }
             return map;
-        }
-
-        // True when BOOP_URL_MAP is set (even to ""), so the host should leave the map alone.
-        public static bool UrlMapFromSetting
-        {
-            get { return Environment.GetEnvironmentVariable("BOOP_URL_MAP") != null; }
         }
 
         internal static void ResetSettings()
@@ -296,11 +257,6 @@ namespace UnityEngine
             return (T)LoadAsset(assetName, typeof(T));
         }
 
-        public Object LoadAsset(string assetName)
-        {
-            return LoadAsset(assetName, typeof(Object));
-        }
-
         // A registered asset of that name and type; for a TextAsset with none registered, the file's text.
         public Object LoadAsset(string assetName, Type type)
         {
@@ -315,26 +271,6 @@ namespace UnityEngine
             if (type == typeof(TextAsset))
                 return new TextAsset(assetName, m_Bytes);
             return null;
-        }
-
-        public string[] GetAllAssetNames()
-        {
-            List<string> names = new List<string>();
-            if (s_Registered.TryGetValue(name, out List<Object> list))
-            {
-                foreach (Object asset in list)
-                    names.Add(asset.name);
-            }
-            return names.ToArray();
-        }
-
-        public bool Contains(string assetName)
-        {
-            return Array.IndexOf(GetAllAssetNames(), assetName) >= 0;
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
         }
     }
 }
