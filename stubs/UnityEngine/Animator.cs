@@ -31,8 +31,6 @@ namespace UnityEngine
         public string functionName;
         public string stringParameter;
         public int intParameter;
-        public float floatParameter;
-        public Object objectReferenceParameter;
 
         public AnimationEvent()
         {
@@ -45,17 +43,9 @@ namespace UnityEngine
         }
     }
 
-    public enum AnimatorUpdateMode
-    {
-        Normal = 0,
-        UnscaledTime = 2
-    }
-
     public class Animator : Behaviour
     {
         [SerializeField] List<AnimationClip> m_Clips = new List<AnimationClip>();
-        public float speed = 1f;
-        public AnimatorUpdateMode updateMode = AnimatorUpdateMode.Normal;
 
         [NonSerialized] AnimationClip m_Current;
         [NonSerialized] float m_Time;
@@ -119,7 +109,7 @@ namespace UnityEngine
         {
             if (m_Destroyed || !m_Enabled || m_Current == null || !gameObject.IsLive)
                 return;
-            float dt = (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed;
+            float dt = Time.deltaTime;
             if (dt <= 0f)
                 return;
 
@@ -204,9 +194,6 @@ namespace UnityEngine
                     Type pt = ps[0].ParameterType;
                     if (pt == typeof(string)) args = new object[] { e.stringParameter };
                     else if (pt == typeof(int)) args = new object[] { e.intParameter };
-                    else if (pt == typeof(float)) args = new object[] { e.floatParameter };
-                    else if (pt == typeof(AnimationEvent)) args = new object[] { e };
-                    else if (typeof(Object).IsAssignableFrom(pt)) args = new object[] { e.objectReferenceParameter };
                     else continue;
                     target = m;
                     break;

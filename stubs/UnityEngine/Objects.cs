@@ -255,11 +255,8 @@ namespace UnityEngine
 
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (needed != null && GetComponent(needed) == null)
-                        AddComponent(needed);
-                }
+                if (GetComponent(req.m_Type0) == null)
+                    AddComponent(req.m_Type0);
             }
 
             Component c = (Component)Activator.CreateInstance(componentType, true);
