@@ -167,6 +167,7 @@ public class GameController : MonoBehaviour
             jsonManager.UpdateCharactersJsonInInventory();
         }
 
+        StartCoroutine(CheckLevelFileVersion());
         StartCoroutine(NativeCrossPromo());
 
         //Get timekeeper

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -13,8 +14,16 @@ public abstract class GameTest : IDisposable
 	protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "boop-test-" + Guid.NewGuid().ToString("N"));
 	protected Host host;
 
+	//The settings a test may change (environment variables); each gets its value back after the test
+	static readonly string[] settings = { "BOOP_URL_MAP", "BOOP_OS", "BOOP_SCREEN", "LANG", "LC_ALL" };
+	readonly Dictionary<string, string> settingValues = new Dictionary<string, string>();
+
 	protected GameTest()
 	{
+		foreach (string setting in settings)
+		{
+			settingValues[setting] = Environment.GetEnvironmentVariable(setting);
+		}
 		Directory.CreateDirectory(dataDir);
 		Restart();
 	}
@@ -75,8 +84,13 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
-		Assert.Empty(Engine.LoggedExceptions);
+		List<Exception> logged = new List<Exception>(Engine.LoggedExceptions);
 		Engine.Reset();
 		Directory.Delete(dataDir, true);
+		foreach (KeyValuePair<string, string> setting in settingValues)
+		{
+			Environment.SetEnvironmentVariable(setting.Key, setting.Value);
+		}
+		Assert.Empty(logged);
 	}
 }

@@ -31,6 +31,21 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
+	public void ANewerCharactersFileOnTheServerIsDownloadedAtStart()
+	{
+		string server = Path.Combine(dataDir, "server");
+		Directory.CreateDirectory(Path.Combine(server, "ConfigFiles"));
+		Directory.CreateDirectory(Path.Combine(server, "bundles"));
+		File.WriteAllText(Path.Combine(server, "ConfigFiles", "config.json"), "{\"l_json_version\": 1, \"c_json_version\": 2}");
+		string chars = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "JSONData", "chars.json"));
+		File.WriteAllText(Path.Combine(server, "bundles", "chars_bundle"), chars.Replace("\"c_json_version\": 1", "\"c_json_version\": 2").Replace("\"playerName\": \"Cola\"", "\"playerName\": \"Coco\""));
+
+		Restart("https://config.example/=file://" + server + "/;https://cdn.example/=file://" + server + "/");
+		Assert.Contains("Name: \"Coco\"", Run("wait 10\nclick Right\nwait 2\nshow"));
+		Assert.Equal(2, SaveLoad.Inventory.CharacterJSONVersion);
+	}
+
+	[Fact]
 	public void StarsAndBestScoreSurviveQuit()
 	{
 		SkipTutorial();
@@ -73,23 +88,13 @@ public class SaveTests : GameTest
 	[Fact]
 	public void StartsInTheSystemLanguageElseEnglish()
 	{
-		string lang = Environment.GetEnvironmentVariable("LANG");
-		string all = Environment.GetEnvironmentVariable("LC_ALL");
-		try
-		{
-			Environment.SetEnvironmentVariable("LC_ALL", null);
-			Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
-			Restart();
-			Assert.Contains("StoreTitle: \"Shop\"", Run("wait 10\nclick Store\nwait 1\nshow"));
+		Environment.SetEnvironmentVariable("LC_ALL", null);
+		Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
+		Restart();
+		Assert.Contains("StoreTitle: \"Shop\"", Run("wait 10\nclick Store\nwait 1\nshow"));
 
-			Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
-			Restart();
-			Assert.Contains("StoreTitle: \"Store\"", Run("wait 10\nclick Store\nwait 1\nshow"));
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("LANG", lang);
-			Environment.SetEnvironmentVariable("LC_ALL", all);
-		}
+		Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
+		Restart();
+		Assert.Contains("StoreTitle: \"Store\"", Run("wait 10\nclick Store\nwait 1\nshow"));
 	}
 }

@@ -6,20 +6,12 @@ public class ServicesTests : GameTest
 {
 	const string Share = "I'm booping snoots! Come and boop with me: https://share.example/boop-the-snoot";
 
-	//Starts again with that setting, then gives it back its value
+	//Starts again with that setting
 	void RestartWith(string setting, string value, Action check)
 	{
-		string was = Environment.GetEnvironmentVariable(setting);
-		try
-		{
-			Environment.SetEnvironmentVariable(setting, value);
-			Restart();
-			check();
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable(setting, was);
-		}
+		Environment.SetEnvironmentVariable(setting, value);
+		Restart();
+		check();
 	}
 
 	[Fact]

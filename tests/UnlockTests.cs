@@ -105,29 +105,21 @@ public class UnlockTests : GameTest
 	[Fact]
 	public void AnUnreachableDownloadShowsTheErrorAndTheLockAgain()
 	{
-		string map = Environment.GetEnvironmentVariable("BOOP_URL_MAP");
-		try
+		Restart(urlMap: "");
+		ToPet(4, 40);
+		Run("click Lock\nclick Yes");
+		// The request really goes out and fails on the closed network, in its own time
+		for (int i = 0; i < 300 && host.Scene.DownloadRing.gameObject.activeSelf; i++)
 		{
-			Restart(urlMap: "");
-			ToPet(4, 40);
-			Run("click Lock\nclick Yes");
-			// The request really goes out and fails on the closed network, in its own time
-			for (int i = 0; i < 300 && host.Scene.DownloadRing.gameObject.activeSelf; i++)
-			{
-				Thread.Sleep(50);
-				Run("wait 0.1");
-			}
-			string failed = Run("show");
-			Assert.Contains("PopupMessage: \"The download failed. Please check your connection and try again.\"", failed);
-			Assert.Matches(@"buttons:.* Lock\b", failed);
-			Assert.DoesNotContain("RingStatus", failed);
-			Assert.Contains("Currency: \"40\"", failed);
-			Assert.False(Pet("River").IsDownloaded);
+			Thread.Sleep(50);
+			Run("wait 0.1");
 		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("BOOP_URL_MAP", map);
-		}
+		string failed = Run("show");
+		Assert.Contains("PopupMessage: \"The download failed. Please check your connection and try again.\"", failed);
+		Assert.Matches(@"buttons:.* Lock\b", failed);
+		Assert.DoesNotContain("RingStatus", failed);
+		Assert.Contains("Currency: \"40\"", failed);
+		Assert.False(Pet("River").IsDownloaded);
 	}
 
 	[Fact]
