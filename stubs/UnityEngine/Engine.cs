@@ -46,12 +46,6 @@ namespace UnityEngine
             foreach (AudioSource source in audioSources.ToArray())
                 source.Advance(Time.unscaledDeltaTime);
 
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-            {
-                if (!mb.m_Destroyed && mb.m_Started && mb.m_Enabled && mb.gameObject.IsLive)
-                    Messages.Send(mb, "LateUpdate");
-            }
-
             inEndOfFrame = true;
             try { ResumeCoroutines(true); }
             finally { inEndOfFrame = false; }
@@ -167,9 +161,7 @@ namespace UnityEngine
                         continue;
                     mb.m_Started = true;
                     any = true;
-                    object result = Messages.Send(mb, "Start");
-                    if (result is IEnumerator routine && mb.gameObject.IsLive)
-                        mb.StartCoroutine(routine);
+                    Messages.Send(mb, "Start");
                 }
                 if (!any)
                     break;
