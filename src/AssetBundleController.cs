@@ -99,6 +99,11 @@ public static class AssetBundleController
 	private static void fail(string log)
 	{
 		Debug.Log(log);
+		// A pet reloaded at start fails before any pet is shown: nobody waits on it then.
+		if (GameController.instance.ActiveCharacter == null)
+		{
+			return;
+		}
 		GameController.instance.UI.DownloadFailed(LanguageManager.getText(Constants.LangId.download_failed));
 	}
 }

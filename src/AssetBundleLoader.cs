@@ -9,7 +9,6 @@ public class AssetBundleLoader : MonoBehaviour
 {
 	private const string LEVEL_BUNDLE = "level_bundle";
 	private const string CHARS_BUNDLE = "chars_bundle";
-	private const string LEVEL_FILE = "level.json";
 
 	public IEnumerator DownloadLevelFileBundle()
 	{
@@ -23,7 +22,7 @@ public class AssetBundleLoader : MonoBehaviour
 		else
 		{
 			string level = www.assetBundle.LoadAsset<TextAsset>("level").text;
-			File.WriteAllText(Path.Combine(Application.persistentDataPath, LEVEL_FILE), level);
+			File.WriteAllText(Path.Combine(Application.persistentDataPath, JSONManager.DOWNLOADED_LEVEL_FILE), level);
 			SaveLoad.GameSettings.LevelFileVersion = SimpleJSON.JSON.Parse(level)["l_json_version"].AsInt;
 		}
 

@@ -21,10 +21,19 @@ public class JSONManager:MonoBehaviour {
 	private static SimpleJSON.JSONNode urlChildNode;
 	private static Dictionary<string, string> urlDictionary;
 
+	// Where AssetBundleLoader keeps a level file downloaded from the server.
+	public const string DOWNLOADED_LEVEL_FILE = "level.json";
+
 	public void InitFirstLaunchParameters() {
-		SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(Resources.Load<TextAsset>("JSONData/level").text);
+		SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(LevelText());
 		SaveLoad.GameSettings.LevelFileVersion = node["l_json_version"].AsInt;
 		UpdateCharactersJsonInInventory();
+	}
+
+	// The downloaded level file if there is one, else the one the app ships.
+	private static string LevelText() {
+		string downloaded = System.IO.Path.Combine(Application.persistentDataPath, DOWNLOADED_LEVEL_FILE);
+		return System.IO.File.Exists(downloaded) ? System.IO.File.ReadAllText(downloaded) : Resources.Load<TextAsset>("JSONData/level").text;
 	}
 
 	public void UpdateCharactersJsonInInventory() {
@@ -137,7 +146,7 @@ public class JSONManager:MonoBehaviour {
 	}
 	
 	public void InitAnimationDictionaries() {
-		SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(Resources.Load<TextAsset>("JSONData/level").text);
+		SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(LevelText());
 		
 		setupHandSpeedArray(node["handSpeedMinArr"].AsArray, node["handSpeedMaxArr"].AsArray);
 		
@@ -180,7 +189,7 @@ public class JSONManager:MonoBehaviour {
 	#region BONUS PARAMS
 	
 	public void LoadBonusStarParameters() {
-		SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(Resources.Load<TextAsset>("JSONData/level").text);
+		SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(LevelText());
 		SimpleJSON.JSONArray bonusArray = node["bonusCurrency"].AsArray;
 		bonusJSONNodeArray = new SimpleJSON.JSONNode[bonusArray.Count];
 		for(int i = 0; i < bonusArray.Count; i++){
@@ -209,7 +218,7 @@ public class JSONManager:MonoBehaviour {
 	#region CharitySettings
 	
 	public void LoadCharityParameters() {
-		SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(Resources.Load<TextAsset>("JSONData/level").text);
+		SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(LevelText());
 		
 		SimpleJSON.JSONArray charityArray = node["charity"].AsArray;
 		charityJSONNodeArray = new SimpleJSON.JSONNode[charityArray.Count];

@@ -118,5 +118,11 @@ public class TimeKeeper : MonoBehaviour
 		SaveLoad.Inventory.Characters[name].IsUnlocked = true;
 		GameController.instance.UI.CharacterSelect.setUnlockState(name);
 		GameController.instance.updateProgressParameters();
+
+		// The ring refreshes the shown pet by itself only once no gate runs at all.
+		if (GameController.instance.GameState == GameController.GAMESTATE.MENU && GameController.instance.ActiveCharacter.name == name)
+		{
+			GameController.instance.updateCharacterState();
+		}
 	}
 }

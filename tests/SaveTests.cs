@@ -31,18 +31,29 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void ANewerCharactersFileOnTheServerIsDownloadedAtStart()
+	public void NewerLevelAndCharactersFilesOnTheServerAreFetchedAndApplied()
 	{
 		string server = Path.Combine(dataDir, "server");
 		Directory.CreateDirectory(Path.Combine(server, "ConfigFiles"));
 		Directory.CreateDirectory(Path.Combine(server, "bundles"));
-		File.WriteAllText(Path.Combine(server, "ConfigFiles", "config.json"), "{\"l_json_version\": 1, \"c_json_version\": 2}");
-		string chars = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "JSONData", "chars.json"));
-		File.WriteAllText(Path.Combine(server, "bundles", "chars_bundle"), chars.Replace("\"c_json_version\": 1", "\"c_json_version\": 2").Replace("\"playerName\": \"Cola\"", "\"playerName\": \"Coco\""));
+		File.WriteAllText(Path.Combine(server, "ConfigFiles", "config.json"), "{\"l_json_version\": 2, \"c_json_version\": 2}");
+		string data = Path.Combine(AppContext.BaseDirectory, "Resources", "JSONData");
+		File.WriteAllText(Path.Combine(server, "bundles", "chars_bundle"), File.ReadAllText(Path.Combine(data, "chars.json")).Replace("\"c_json_version\": 1", "\"c_json_version\": 2").Replace("\"playerName\": \"Cola\"", "\"playerName\": \"Coco\""));
+		// The new level file has a bonus star on every boop
+		File.WriteAllText(Path.Combine(server, "bundles", "level_bundle"), File.ReadAllText(Path.Combine(data, "level.json")).Replace("\"l_json_version\": 1", "\"l_json_version\": 2").Replace("\"every\": 5", "\"every\": 1"));
+		string map = "https://config.example/=file://" + server + "/;https://cdn.example/=file://" + server + "/";
 
-		Restart("https://config.example/=file://" + server + "/;https://cdn.example/=file://" + server + "/");
+		Restart(map);
 		Assert.Contains("Name: \"Coco\"", Run("wait 10\nclick Right\nwait 2\nshow"));
 		Assert.Equal(2, SaveLoad.Inventory.CharacterJSONVersion);
+		Assert.Equal(2, SaveLoad.GameSettings.LevelFileVersion);
+
+		// The level file is read at start, so it applies from the next one
+		Run("quit");
+		Restart(map);
+		SkipTutorial();
+		Run("wait 10\nclick Play\nwait 1");
+		Assert.Contains("  star ", BoopOnNose());
 	}
 
 	[Fact]

@@ -56,6 +56,19 @@ public class UnlockTests : GameTest
 	}
 
 	[Fact]
+	public void AGateEndingWhileAnotherRunsShowsItsPetPlayable()
+	{
+		ToPet(1, 40);
+		Run("click Lock\nclick Yes\nwait 1");
+		Pet("Tiffo").IsDownloaded = true;
+
+		EndTimeGate("Cola");
+		string open = Run("wait 1\nshow");
+		Assert.Matches(@"buttons:.* Play\b", open);
+		Assert.DoesNotContain("RingStatus", open);
+	}
+
+	[Fact]
 	public void FastForwardUnlocksAtOnceForStarsOrOffersTheStore()
 	{
 		ToPet(1, 3);
@@ -120,6 +133,18 @@ public class UnlockTests : GameTest
 		Assert.DoesNotContain("RingStatus", failed);
 		Assert.Contains("Currency: \"40\"", failed);
 		Assert.False(Pet("River").IsDownloaded);
+	}
+
+	[Fact]
+	public void ADownloadedPetThatCannotBeFetchedAtStartLeavesTheMenuAsItIs()
+	{
+		ToPet(4, 40);
+		Run("click Lock\nclick Yes\nwait 2\nquit");
+
+		Restart("https://cdn.example/=file://" + dataDir + "/nothing/");
+		string menu = ToMenu();
+		Assert.Contains("Name: \"Kush\"", menu);
+		Assert.DoesNotContain("Popup", menu);
 	}
 
 	[Fact]
