@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Downloads a pet's bundle ("<pet>_bundle") from the URL file's address and hands its prefab to the game.
+/// Downloads a pet's bundle ("<pet>_bundle") from the URL file's address, or loads the copy kept from an earlier
+/// download, and hands its prefab to the game.
 /// </summary>
 public static class AssetBundleController
 {
@@ -38,7 +39,7 @@ public static class AssetBundleController
 		}
 
 		string name = bundleName.Substring(0, bundleName.Length - BUNDLE_SUFFIX.Length);
-		WWW www = new WWW(JSONManager.UrlDictionary[bundleName]);
+		WWW www = WWW.LoadFromCacheOrDownload(JSONManager.UrlDictionary[bundleName], SaveLoad.Inventory.CharacterJSONVersion);
 		downloads[name] = www;
 
 		yield return www;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using Xunit;
 
@@ -140,11 +141,30 @@ public class UnlockTests : GameTest
 	{
 		ToPet(4, 40);
 		Run("click Lock\nclick Yes\nwait 2\nquit");
+		// Its kept copy gone too
+		Directory.Delete(Path.Combine(dataDir, "Bundles"), true);
 
 		Restart("https://cdn.example/=file://" + dataDir + "/nothing/");
 		string menu = ToMenu();
 		Assert.Contains("Name: \"Kush\"", menu);
 		Assert.DoesNotContain("Popup", menu);
+	}
+
+	[Fact]
+	public void ADownloadedPetLoadsFromTheCacheAndPlaysAfterARestartWithNoNetwork()
+	{
+		ToPet(4, 40);
+		Run("click Lock\nclick Yes\nwait 2");
+		EndTimeGate("River");
+		Run("wait 1\nquit");
+
+		Restart(urlMap: "");
+		string menu = ToPet(4, 37);
+		Assert.Contains("Name: \"River\"", menu);
+		Assert.Matches(@"buttons:.* Play\b", menu);
+		SkipTutorial();
+		Assert.Contains("state GAME", Run("click Play\nwait 1\nshow"));
+		Assert.Contains("score 2", BoopOnNose());
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's downloads: WWW (file:// reads and real HTTP GETs) and AssetBundle.
+// Stand-in for the Unity engine's downloads: WWW (file:// reads and real HTTP GETs, and its bundle cache) and AssetBundle.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,15 +25,29 @@ namespace UnityEngine
         byte[] m_Bytes;
         string m_Error;
         AssetBundle m_Bundle;
+        // Where LoadFromCacheOrDownload keeps what this request downloads (null: not kept)
+        string m_CacheFile;
 
-        public WWW(string url)
+        public WWW(string url) : this(url, null)
+        {
+        }
+
+        WWW(string url, string cacheFile)
         {
             m_Url = url;
-            string target = Map(url);
+            string target = cacheFile != null && File.Exists(cacheFile) ? cacheFile : Map(url);
+            m_CacheFile = target == cacheFile ? null : cacheFile;
             if (target.StartsWith("file://", StringComparison.OrdinalIgnoreCase) || !target.Contains("://"))
                 ReadFile(target);
             else
                 StartGet(target);
+        }
+
+        // Like Unity's cache: a bundle downloaded once for that URL and version is kept in the data folder,
+        // and later loads read the kept copy without the network.
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            return new WWW(url, Path.Combine(Application.persistentDataPath, "Bundles", BundleName(url) + "." + version));
         }
 
         public bool isDone
@@ -131,6 +145,7 @@ namespace UnityEngine
             try
             {
                 m_Bytes = File.ReadAllBytes(path);
+                Keep(m_Bytes);
             }
             catch (Exception)
             {
@@ -168,6 +183,8 @@ namespace UnityEngine
                 {
                     err = e.InnerException != null ? e.InnerException.Message : e.Message;
                 }
+                if (err == null)
+                    Keep(body);
                 lock (m_Lock)
                 {
                     m_Bytes = body;
@@ -177,6 +194,14 @@ namespace UnityEngine
                 lock (s_Pending)
                     s_Pending.Remove(this);
             });
+        }
+
+        void Keep(byte[] body)
+        {
+            if (m_CacheFile == null)
+                return;
+            Directory.CreateDirectory(Path.GetDirectoryName(m_CacheFile));
+            File.WriteAllBytes(m_CacheFile, body);
         }
 
         // Like Unity: spaces become '+', letters, digits and -_.~ are kept, every other UTF-8 byte is %XX.
