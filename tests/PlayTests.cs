@@ -228,10 +228,10 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void PlayFadesTheMenuMusicOutForAGameTrackAndBoopsPlayEffects()
+	public void TheSplashPlayBoopsEarningAndANewHighScorePlayTheirSoundsAndMusic()
 	{
 		AudioController audio = AudioController.instance;
-		ToMenu();
+		Assert.Contains("sound: Splash", ToMenu());
 		SkipTutorial();
 		Assert.True(audio.musicSource.isPlaying);
 		Assert.Equal("MenuTheme", audio.musicSource.clip.name);
@@ -252,7 +252,29 @@ public class PlayTests : GameTest
 		Assert.Equal("Missed", audio.boopFx.clip.name);
 		Assert.True(audio.boopFx.isPlaying);
 
-		Run("back\nclick Home\nwait 1");
+		// The full bar pays its star over the earning loop, which stops once it is paid
+		BoopOnNose();
+		BoopOnNose();
+		Assert.Contains("sound: CurrencyEarnA", Run("wait 2"));
+		Assert.False(audio.efxSource_III.isPlaying);
+
+		// A first session's result never counts as a high score; a second round that beats it does
+		Miss();
+		Miss();
+		Assert.DoesNotContain("sound: Highscore", Run("wait 5"));
+		Run("click PlayAgain\nwait 1");
+		for (int i = 0; i < 4; i++)
+		{
+			BoopOnNose();
+		}
+		Miss();
+		Miss();
+		Miss();
+		string best = Run("wait 5\nshow");
+		Assert.Contains("RibbonText: \"NEW HIGHSCORE\"", best);
+		Assert.Contains("sound: Highscore", best);
+
+		Run("click ResultHome\nwait 1");
 		Assert.Equal("MenuTheme", audio.musicSource.clip.name);
 		Assert.True(audio.musicSource.isPlaying);
 	}

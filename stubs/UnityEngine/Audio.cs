@@ -55,6 +55,7 @@ namespace UnityEngine
             }
             if (clip == null)
                 return;
+            Console.WriteLine("sound: " + clip.name);
             m_Playing = true;
             m_PlayTime = 0f;
         }
