@@ -154,6 +154,8 @@ public class PlayTests : GameTest
 		string result = Run("wait 5\nshow");
 		Assert.Contains("state RESULT", result);
 		Assert.Contains("RibbonText: \"SCORE\"", result);
+		// A first session's result never counts as a high score
+		Assert.DoesNotContain("sound: Highscore", result);
 		Assert.Contains("ResultScore: \"2\"", result);
 		Assert.Contains("ResultBest: \"BEST  2\"", result);
 		Assert.Contains("ResultProgressText: \"3 stars to go\"", result);
@@ -175,6 +177,7 @@ public class PlayTests : GameTest
 		Miss();
 		string best = Run("wait 5\nshow");
 		Assert.Contains("RibbonText: \"NEW HIGHSCORE\"", best);
+		Assert.Contains("sound: Highscore", best);
 		Assert.Contains("ResultBest: \"BEST  6\"", best);
 		Assert.Contains("ResultProgressText: \"New pets available!\"", best);
 		Assert.Matches("buttons: .*NewPets.* PlayAgain ResultHome", best);
@@ -228,7 +231,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void TheSplashPlayBoopsEarningAndANewHighScorePlayTheirSoundsAndMusic()
+	public void PlayFadesTheMenuMusicOutForAGameTrackAndSplashBoopsAndEarningPlayTheirSounds()
 	{
 		AudioController audio = AudioController.instance;
 		Assert.Contains("sound: Splash", ToMenu());
@@ -258,23 +261,7 @@ public class PlayTests : GameTest
 		Assert.Contains("sound: CurrencyEarnA", Run("wait 2"));
 		Assert.False(audio.efxSource_III.isPlaying);
 
-		// A first session's result never counts as a high score; a second round that beats it does
-		Miss();
-		Miss();
-		Assert.DoesNotContain("sound: Highscore", Run("wait 5"));
-		Run("click PlayAgain\nwait 1");
-		for (int i = 0; i < 4; i++)
-		{
-			BoopOnNose();
-		}
-		Miss();
-		Miss();
-		Miss();
-		string best = Run("wait 5\nshow");
-		Assert.Contains("RibbonText: \"NEW HIGHSCORE\"", best);
-		Assert.Contains("sound: Highscore", best);
-
-		Run("click ResultHome\nwait 1");
+		Run("back\nclick Home\nwait 1");
 		Assert.Equal("MenuTheme", audio.musicSource.clip.name);
 		Assert.True(audio.musicSource.isPlaying);
 	}
