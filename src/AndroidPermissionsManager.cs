@@ -129,6 +129,7 @@ public class AndroidPermissionsManager : MonoBehaviour {
 
 		case MessageState.YES:
 			Debug.Log ("Yes button pressed");
+			isShowing = false;
 
 			AskAndroidPermission ();
 

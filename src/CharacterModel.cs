@@ -398,8 +398,9 @@ public class CharacterModel
 		}
 		set
 		{ 
+			bool wasDownloaded = isDownloaded;
 			isDownloaded = value;
-			if(isDownloaded)
+			if(isDownloaded && !wasDownloaded)
 			{
 				DownloadDate = DateTime.Now.ToString();
 			}

@@ -112,7 +112,7 @@ public class CharacterSelectMenu : MonoBehaviour
     {
         characterNameText.text = string.Empty;
         GameController.instance.UI.hideStarCount();
-        snapToPosition = GameController.instance.PositionToUnlock;
+        snapToPosition = GameController.instance.PositionToUnlock * -ADJACENTDISTANCE;
         GameController.instance.UI.HidePlayButton();
         StartCoroutine(ScrollToStart());
     }
@@ -308,9 +308,8 @@ public class CharacterSelectMenu : MonoBehaviour
             // from repeating on later steps.
             if (this.transform.localPosition.x >= snapToPosition - 5 && !infoUpdated)
             {
-                // snapToPosition is used here as an array index, so PositionToUnlock must be a
-                // valid character index.
-                string name = selectableCharacterArray[(int)snapToPosition].transform.name;
+                // PositionToUnlock must be a valid character index.
+                string name = selectableCharacterArray[GameController.instance.PositionToUnlock].transform.name;
                 characterNameText.text = name;
                 GameController.instance.UI.showStarCount(name);
                 GameController.instance.UI.ShowCharacterName();

@@ -132,6 +132,7 @@ public class GameController : MonoBehaviour
             if (this != _instance)
             {
                 Destroy(gameObject);
+                return;
             }
         }
 

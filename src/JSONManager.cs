@@ -131,16 +131,16 @@ public class JSONManager:MonoBehaviour {
 		
 		if (SaveLoad.GameSettings.HandSpeedMinArr == null || SaveLoad.GameSettings.HandSpeedMinArr.Length < minspeeds.Count) {
 			SaveLoad.GameSettings.HandSpeedMinArr = new float[minspeeds.Count];
-			for (int i = 0; i < minspeeds.Count; i++) {
-				SaveLoad.GameSettings.HandSpeedMinArr[i] = minspeeds[i].AsFloat;
-			}
+		}
+		for (int i = 0; i < minspeeds.Count; i++) {
+			SaveLoad.GameSettings.HandSpeedMinArr[i] = minspeeds[i].AsFloat;
 		}
 		
 		if (SaveLoad.GameSettings.HandSpeedMaxArr == null || SaveLoad.GameSettings.HandSpeedMaxArr.Length < maxspeeds.Count) {
 			SaveLoad.GameSettings.HandSpeedMaxArr = new float[maxspeeds.Count];
-			for (int i = 0; i < maxspeeds.Count; i++) {
-				SaveLoad.GameSettings.HandSpeedMaxArr[i] = maxspeeds[i].AsFloat;
-			}
+		}
+		for (int i = 0; i < maxspeeds.Count; i++) {
+			SaveLoad.GameSettings.HandSpeedMaxArr[i] = maxspeeds[i].AsFloat;
 		}
 		GameController.instance.updateHandSpeeds();
 	}

@@ -53,6 +53,7 @@ public class PetProfile : MonoBehaviour {
 			// Names longer than seven characters drop to the smaller font so they fit the label.
 			nameLabel.fontSize = nameLabel.text.Length > 7 ? 55 : 60;
 			profilePic.sprite = GameController.instance.UI.getProfilePic(Id);
+			profilePic.transform.localScale = Vector3.one;
 			nameLabel.color = GameController.instance.UI.nameColorArray [0];
 			updateAvailablityState ();
             if (promoBG.activeSelf) {

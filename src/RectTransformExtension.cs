@@ -27,6 +27,6 @@ public static class RectTransformExtension
 		screenCorners[0].y = Screen.height - screenCorners[0].y;
 		screenCorners[1].y = Screen.height - screenCorners[1].y;
 
-		return new Rect(screenCorners[0], screenCorners[1]);
+		return new Rect(screenCorners[0], screenCorners[1] - screenCorners[0]);
 	}
 }

@@ -89,7 +89,7 @@ public class ShareButtonScript : MonoBehaviour {
 		Texture2D tex;
 		if(isCrop)
 		{
-			tex = new Texture2D((int)RectScreenShot.width, (int)RectScreenShot.height, TextureFormat.RGB24, false);
+			tex = new Texture2D((int)RectScreenShot.width + xRightPadding, (int)RectScreenShot.height + yBottomPadding, TextureFormat.RGB24, false);
 
 			RectScreenShot.x += xLeftPadding;
 			RectScreenShot.y += yTopPadding;

@@ -239,6 +239,7 @@ public class Tutorial : MonoBehaviour
         if (!Message_I.text.Equals(string.Empty) || !Message_II.text.Equals(string.Empty) || !Message_III.text.Equals(string.Empty))
         {
             popMessageInstantly(string.Empty);
+            Message_III.text = string.Empty;
         }
     }
 

@@ -1014,7 +1014,7 @@ public class UIController : MonoBehaviour {
 			if(showingPetInfo){
 				petInfoScript.slideOutPetInfo();
 			}
-			else if (menu.MenuState == MenuScreen.State.GAME ) {
+			else if (showingCharity) {
 				menu.MenuState = MenuScreen.State.HOME;
 				charityScript.ExitCharity();
 			}

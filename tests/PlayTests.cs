@@ -228,6 +228,10 @@ public class PlayTests : GameTest
 		Assert.Contains("score 2", BoopOnNose());
 		Assert.Contains("buttons: Pause", Run("back\nback\nwait 0.5\nshow"));
 		Assert.Contains("state MENU", Run("back\nclick Home\nwait 1\nshow"));
+
+		// On a result, Back goes to the menu
+		Assert.Contains("state RESULT", PlayToResult());
+		Assert.Contains("state MENU", Run("back\nwait 1\nshow"));
 	}
 
 	[Fact]

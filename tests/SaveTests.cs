@@ -28,6 +28,12 @@ public class SaveTests : GameTest
 		Assert.Equal(2, SaveLoad.GameSettings.LaunchCount);
 		Assert.Equal(CharacterModel.PurchasableType.unavailable, SaveLoad.Inventory.Characters["Cola"].Purchasetype);
 		Assert.True(SaveLoad.Inventory.Characters.ContainsKey("Milla"));
+
+		// A second controller, as a scene loaded again holds, leaves the running game's state alone
+		SaveLoad.PlayerProfile.Currency = 7;
+		new UnityEngine.GameObject("GameController").AddComponent<GameController>();
+		Assert.Equal(7, SaveLoad.PlayerProfile.Currency);
+		Assert.Equal(2, SaveLoad.GameSettings.LaunchCount);
 	}
 
 	[Fact]

@@ -25,6 +25,8 @@ public class ServicesTests : GameTest
 			Assert.Contains("[Allow] [Deny]", Run("click Ok\nshow"));
 			Assert.Contains("[Retry] [Cancel]", Run("click Deny\nshow"));
 			Assert.False(SaveLoad.GameSettings.IsAndroidPermissionGranted);
+			// Each denial offers Retry again
+			Assert.Contains("[Retry] [Cancel]", Run("click Retry\nclick Deny\nshow"));
 			Run("click Retry\nclick Allow");
 			Assert.True(SaveLoad.GameSettings.IsAndroidPermissionGranted);
 
@@ -44,6 +46,8 @@ public class ServicesTests : GameTest
 		SkipTutorial();
 		PlayToResult();
 		Assert.Contains("share: screenshot: " + Share, Run("click Share\nwait 1"));
+		ShareButtonScript screenshot = host.Scene.Result.GetComponent<ShareButtonScript>();
+		Assert.Equal(screenshot.ScreenShotPanel.rect.size, screenshot.RectScreenShot.size);
 		Assert.Matches(@"buttons:.* PlayAgain\b", Run("show"));
 	}
 
