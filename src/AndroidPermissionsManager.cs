@@ -68,7 +68,7 @@ public class AndroidPermissionsManager : MonoBehaviour {
 
 			if (!GameSettings.IsAndroidPermissionGranted) {	
 
-				NativeMessage message = new NativeMessage ("Permissions", "Boop the Snoot would like you to enable storage permission to serve you a seamless experience.");
+				new NativeMessage ("Permissions", "Boop the Snoot would like you to enable storage permission to serve you a seamless experience.");
 
 			
 			}

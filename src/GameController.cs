@@ -295,7 +295,7 @@ public class GameController : MonoBehaviour
                 CharacterNameArray[characterCount] = kvp.Key;//Name string used to toggle Highlighted Object for character info in Selection Panel
             }
 
-            GameObject charGameObject = Resources.Load<GameObject>(path) as GameObject;
+            GameObject charGameObject = Resources.Load<GameObject>(path);
 
             if (charGameObject == null)
             {
@@ -320,7 +320,7 @@ public class GameController : MonoBehaviour
             CharacterNameArray[characterCount] = "Mr. Charlie";
         }
 
-        GameObject charGameObject = Resources.Load<GameObject>(path) as GameObject;
+        GameObject charGameObject = Resources.Load<GameObject>(path);
         if (charGameObject != null)
         {
             charGameObject.name = "Mr. Charlie";
@@ -347,7 +347,7 @@ public class GameController : MonoBehaviour
             CharacterModel characterModel = kvp.Value;
             string path = "Prefabs/Characters/" + kvp.Key;
 
-            GameObject charGameObject = Resources.Load<GameObject>(path) as GameObject;
+            GameObject charGameObject = Resources.Load<GameObject>(path);
 
             if (charGameObject == null && characterModel.Purchasetype != CharacterModel.PurchasableType.coin)
             {
@@ -1158,7 +1158,6 @@ public class GameController : MonoBehaviour
         int i = -1;
         while (enumerator.MoveNext())
         {
-            CharacterModel charModel = enumerator.Current.Value;
             i++;
             // The grant item is an inventory key, as in GrantCharityReward.
             if (enumerator.Current.Key.Equals(CharityGift.GrantItem))
@@ -1599,7 +1598,7 @@ public class GameController : MonoBehaviour
         {
             charityGift = value;
             // The reward flag tracks whether a gift is set. It is recomputed on every assignment.
-            cangrantCharityReward = (charityGift != null) ? true : false;
+            cangrantCharityReward = charityGift != null;
         }
         get
         {

@@ -454,8 +454,7 @@ public class HandController : MonoBehaviour {
 	private float getRotation() {
 		// The tilt depends on the angle picked in getScoreSpawnPoint, so that method must run
 		// first. At 180° it gives 20 × (1.5 − 1) = 10, and at 270° it gives 0.
-		float temp = angle/180f;
-		return 20*(1.5f-temp);
+		return 20*(1.5f-angle/180f);
 	}
 	
 	/// <summary>

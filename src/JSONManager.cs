@@ -81,7 +81,7 @@ public class JSONManager:MonoBehaviour {
 		
 		CharacterModel charToAdd = new CharacterModel((string)charnode["prefabName"], // prefab name 
 													  (string)charnode["playerName"], // player name
-													  (CharacterModel.PurchasableType)(int)System.Enum.Parse(typeof(CharacterModel.PurchasableType), (string)charnode["purchaseType"]), // mapping enum string to type as purchase type recieved as string from backend
+													  (CharacterModel.PurchasableType)System.Enum.Parse(typeof(CharacterModel.PurchasableType), (string)charnode["purchaseType"]), // mapping enum string to type as purchase type recieved as string from backend
 													  charnode["position"].AsInt,
 													  multiplierArr,
 													  charnode["postUnlock"].AsInt,
@@ -173,7 +173,7 @@ public class JSONManager:MonoBehaviour {
 	private void updateCharacter(SimpleJSON.JSONNode charnode) {
 		string prefabname =  (string)charnode["prefabName"];
 		// getting purchase type from SimpleJSON purchaseType is string so typecasting to enum
-		CharacterModel.PurchasableType newPurType = (CharacterModel.PurchasableType)(int)System.Enum.Parse(typeof(CharacterModel.PurchasableType), (string)charnode["purchaseType"]);
+		CharacterModel.PurchasableType newPurType = (CharacterModel.PurchasableType)System.Enum.Parse(typeof(CharacterModel.PurchasableType), (string)charnode["purchaseType"]);
 		string playerName = (string)charnode["playerName"];
 		
 		CharacterModel charModel = SaveLoad.Inventory.Characters[prefabname]; // get modal from save load

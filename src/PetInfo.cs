@@ -94,9 +94,8 @@ public class PetInfo : MonoBehaviour {
 
     void setHandleName()
     {
-        string str = hyperLink.Replace("https://www.instagram.com/", string.Empty);
-        string str2 = str.Replace("/", string.Empty);
-        handleName.text = str2;
+        string handle = hyperLink.Replace("https://www.instagram.com/", string.Empty);
+        handleName.text = handle.Replace("/", string.Empty);
     }
 
     void setDetails()
