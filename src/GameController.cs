@@ -1365,9 +1365,7 @@ public class GameController : MonoBehaviour
     {
         get
         {
-            // This hardcodes 3 rather than using TOTALSTRIKES, so changing that constant would
-            // leave this check behind.
-            return (strikes == 3);
+            return (strikes == TOTALSTRIKES);
         }
     }
 

@@ -266,7 +266,7 @@ public class HandController : MonoBehaviour {
 			  GameController.instance.Strikes += 1;
 		  }
 			// At three strikes no "missed" text is spawned.
-			if (GameController.instance.Strikes < 3) {
+			if (GameController.instance.Strikes < GameController.TOTALSTRIKES) {
 				GameController.instance.UI.SpawnBoopText(LanguageManager.getText(Constants.LangId.missed), missedColor, scoreSpawnPoint, scoreSpawnRotation);
 			}
 		  AudioController.instance.Missed();
