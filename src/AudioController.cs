@@ -107,9 +107,9 @@ public class AudioController : MonoBehaviour {
             musicSource.volume = 1;
             // Skips the first track on the first call: with bgCounter at 0 this picks index 1 (of
             // 3 tracks, calls go 1, 2, 0, 1...). An empty bgMusics makes the modulo throw.
-            int bgRandome = (bgCounter + 1) % bgMusics.Length;
+            int bgIndex = (bgCounter + 1) % bgMusics.Length;
             bgCounter++;
-            musicSource.clip = bgMusics[bgRandome];
+            musicSource.clip = bgMusics[bgIndex];
             musicSource.Play();
         }
         else

@@ -36,29 +36,29 @@ public class CameraScaler : MonoBehaviour
     void setAspectRatio()
     {
         // Camera aspect is width/height, so portrait screens fall below 1: 9:16 is 0.5625.
-        float aspectRatio = Camera.main.aspect;
+        float cameraAspect = Camera.main.aspect;
 
         // if we check editor, aspect ratio returns 0
-        if(aspectRatio <= 0)
+        if(cameraAspect <= 0)
         {
             // Falls back to 9:16 so the thresholds below still pick a ratio.
-            aspectRatio = 0.563f;
+            cameraAspect = 0.563f;
         }
 
         // Thresholds are portrait ratios rounded up: 10/16 = 0.625, 2/3 = 0.667, 3/4 = 0.75.
-        if (aspectRatio <= 0.563f)
+        if (cameraAspect <= 0.563f)
         {
             aspectratio = ASPECT_RATIO._16_9;
         }
-        else if (aspectRatio <= 0.626f)
+        else if (cameraAspect <= 0.626f)
         {
             aspectratio = ASPECT_RATIO._16_10;
         }
-        else if (aspectRatio <= 0.668f)
+        else if (cameraAspect <= 0.668f)
         {
             aspectratio = ASPECT_RATIO._3_2;
         }
-        else if (aspectRatio <= 0.752f)
+        else if (cameraAspect <= 0.752f)
         {
             aspectratio = ASPECT_RATIO._4_3;
         }

@@ -51,11 +51,11 @@ public class CharacterDownloadProgressbar : MonoBehaviour {
             // Setting offsetMax and offsetMin changes sizeDelta, so the original size is kept here
             // and written back afterwards, which moves the ring by the iPad offsets without
             // resizing it.
-            Vector2 rect = radialRect.sizeDelta;
+            Vector2 originalSize = radialRect.sizeDelta;
 
             radialRect.offsetMax = new Vector2(CameraScaler.IPAD_X_OFFSET, CameraScaler.IPAD_Y_OFFSET);
             radialRect.offsetMin = new Vector2(CameraScaler.IPAD_X_OFFSET, CameraScaler.IPAD_Y_OFFSET);
-            radialRect.sizeDelta = rect;
+            radialRect.sizeDelta = originalSize;
         }
     }
 
@@ -146,9 +146,9 @@ public class CharacterDownloadProgressbar : MonoBehaviour {
         }
         // Default placement of MessageII, 160 units above its anchor with a 1000x100 size; charity
         // mode overrides the offsets, and every later update resets them to this default.
-        Vector2 size = new Vector2(0, 160);
-        rect.offsetMax = size;
-        rect.offsetMin = size;
+        Vector2 offset = new Vector2(0, 160);
+        rect.offsetMax = offset;
+        rect.offsetMin = offset;
         rect.sizeDelta = new Vector2(1000, 100);
 
         //Basic hiding of indicators

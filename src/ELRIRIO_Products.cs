@@ -18,23 +18,23 @@ public class ELRIRIO_Products {
 
 		// Each id is the prefix plus a suffix; a suffix such as star1 becomes prefix + "star1".
 		// These are registered as consumables, so they can be bought again.
-		string[] inAppPurchases = new string[] {"star1","star2","star3","star4","unlockallcharacters","star5"};
+		string[] consumables = new string[] {"star1","star2","star3","star4","unlockallcharacters","star5"};
 		
 		// These ids are registered as non-consumables, owned once per account.
-		string[] subscriptions = new string[] {"removeads","teamboop"};
+		string[] nonConsumables = new string[] {"removeads","teamboop"};
 		
 		productList = new List<ProductDefinition>();
 
-		for( int i = 0; i < inAppPurchases.Length; i++ )
+		for( int i = 0; i < consumables.Length; i++ )
 		{
-			string productId = elririoString + inAppPurchases[i];	
+			string productId = elririoString + consumables[i];	
 			ProductDefinition newProd = new ProductDefinition(productId, productId, ProductType.Consumable);
 			productList.Add(newProd);
 		}
 
-		for( int i = 0; i < subscriptions.Length; i++ )
+		for( int i = 0; i < nonConsumables.Length; i++ )
 		{
-			string productId = elririoString + subscriptions[i];	
+			string productId = elririoString + nonConsumables[i];	
 			ProductDefinition newProd = new ProductDefinition(productId, productId, ProductType.NonConsumable);
 			productList.Add(newProd);
 		}

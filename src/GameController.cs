@@ -1015,17 +1015,17 @@ public class GameController : MonoBehaviour
     private int getTotalCharactersDownloaded()
     {
         Dictionary<string, CharacterModel>.Enumerator enumerator = SaveLoad.Inventory.Characters.GetEnumerator();
-        int totalUnlocked = 0;
+        int totalDownloaded = 0;
 
         while (enumerator.MoveNext())
         {
             if (enumerator.Current.Value.IsDownloaded)
             {
-                totalUnlocked++;
+                totalDownloaded++;
             }
         }
 
-        return totalUnlocked;
+        return totalDownloaded;
     }
 
     public void updateInfoPageImage()
@@ -1340,9 +1340,9 @@ public class GameController : MonoBehaviour
         {
             // The pet grant slot is overwritten with a star grant once the pet is unlocked, so the
             // pet can never be granted twice.
-            CharityModel charComparer = getMinimumStar(charityIndex);
-            SaveLoad.PlayerProfile.CharityGrantArray[charityIndex].GrantItem = charComparer.GrantItem;
-            SaveLoad.PlayerProfile.CharityGrantArray[charityIndex].NumberOfItems = charComparer.NumberOfItems;
+            CharityModel starGrant = getMinimumStar(charityIndex);
+            SaveLoad.PlayerProfile.CharityGrantArray[charityIndex].GrantItem = starGrant.GrantItem;
+            SaveLoad.PlayerProfile.CharityGrantArray[charityIndex].NumberOfItems = starGrant.NumberOfItems;
         }
     }
 
@@ -1414,12 +1414,12 @@ public class GameController : MonoBehaviour
     {
         if (analytics != null)
         {
-            Analytics.IAnalytics instance;
+            Analytics.IAnalytics flurry;
 
-            instance = analytics.getFlurryInstance();
-            if (instance != null)
+            flurry = analytics.getFlurryInstance();
+            if (flurry != null)
             {
-                instance.LogEvent(eventname, dict == null ? new Dictionary<string, string>() : dict);
+                flurry.LogEvent(eventname, dict == null ? new Dictionary<string, string>() : dict);
             }
             else
             {

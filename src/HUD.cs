@@ -46,10 +46,10 @@ public class HUD : MonoBehaviour {
         else if (GameController.instance.Score > SaveLoad.PlayerProfile.HighScore) {
 			bestLabel.text = LanguageManager.getText(Constants.LangId.best) + " " + GameController.instance.Score;
 		} else {
-            string charStr = LanguageManager.getText(Constants.LangId.best) + " " + SaveLoad.PlayerProfile.HighScore;
+            string bestText = LanguageManager.getText(Constants.LangId.best) + " " + SaveLoad.PlayerProfile.HighScore;
             // Only written when it changes, so the text is not reset every score update.
-            if (!bestLabel.text.Equals(charStr)) {
-                bestLabel.text = charStr;
+            if (!bestLabel.text.Equals(bestText)) {
+                bestLabel.text = bestText;
             }
         }
 
@@ -60,8 +60,8 @@ public class HUD : MonoBehaviour {
 	/// heartArray[1].
 	/// </summary>
 	public void updateLives () {
-		int index = GameController.instance.Strikes;
-		if (index > 0 && index <= heartArray.Length) {
+		int strikes = GameController.instance.Strikes;
+		if (strikes > 0 && strikes <= heartArray.Length) {
 			hudAnim.Play ("HUDShake");
 			heartArray[GameController.instance.Strikes - 1].GetComponent<Animator>().Play("LifePop");
 		}

@@ -55,8 +55,8 @@ public class HandController : MonoBehaviour {
 	private float scoreSpawnRotation;
 	private float angle;
 
-	private Vector3 frometh;
-	private Vector3 untoeth;
+	private Vector3 fromPosition;
+	private Vector3 toPosition;
 	private Tutorial tut;
 	public LayerMask layermask = 0;
 	private bool isFirstTurnCompleted = false;
@@ -65,8 +65,8 @@ public class HandController : MonoBehaviour {
 	public void InitHand(){
 		minSpeed = GameController.instance.handSpeedMin;
 		maxSpeed = GameController.instance.handSpeedMax;
-		frometh = begin.position;
-		untoeth = new Vector3(GameController.instance.nosePosition.x, GameController.instance.nosePosition.y, GameController.instance.nosePosition.z - Constants.FINGER_NOSE_DISTANCE);
+		fromPosition = begin.position;
+		toPosition = new Vector3(GameController.instance.nosePosition.x, GameController.instance.nosePosition.y, GameController.instance.nosePosition.z - Constants.FINGER_NOSE_DISTANCE);
 		secondsForOneLength = tutorialSpeed;
 		// True here so the first touch hides the touch feedback.
 		isTouchFeedbackShown = true;
@@ -140,18 +140,18 @@ public class HandController : MonoBehaviour {
 		  // frame it closes part of the remaining gap (deltaTime × 5), so it slows as it gets
 		  // close.
 		  if (handState == STATE.TUTORIAL && tutorial.CurrentTutorialStep <= 2) {
-			  if (Vector3.Distance(transform.position, untoeth) < 0.75f) {
+			  if (Vector3.Distance(transform.position, toPosition) < 0.75f) {
 				  if (tutorial.CurrentTutorialStep == 0)
 					  tutorial.SetTutorialStep(1);
 				  else
 					  GameController.instance.UI.showTutorialRing();
 			  }
-			  transform.position = Vector3.Lerp(transform.position, untoeth, Time.deltaTime*5);
+			  transform.position = Vector3.Lerp(transform.position, toPosition, Time.deltaTime*5);
 		  } else if (handLoop == HAND_LOOP.FIRST && t1 < 0.1f) {
 			  isFirstTurnCompleted = true;
-			  transform.position = frometh;
+			  transform.position = fromPosition;
 		  } else {
-			  transform.position = Vector3.Lerp(frometh, untoeth, t2);
+			  transform.position = Vector3.Lerp(fromPosition, toPosition, t2);
 		  }
 	  }
 	  
@@ -209,9 +209,9 @@ public class HandController : MonoBehaviour {
 
   private void UpdateBoop()
   {
-	  // animHash runs 0 to 4: normal, perfect, perfect streak, ultimate streak, missed. It stays
+	  // animIndex runs 0 to 4: normal, perfect, perfect streak, ultimate streak, missed. It stays
 	  // -1 when a step returns early.
-	  int animHash = -1;
+	  int animIndex = -1;
 	  // A non-perfect boop in the tutorial either restarts the step (steps 1 and 3, with nothing
 	  // scored) or moves the tutorial forward. In steps 4 to 6 it then falls through and is still
 	  // scored as the boop it was.
@@ -256,7 +256,7 @@ public class HandController : MonoBehaviour {
 	  }
 	  
 	  if (boop == BOOP.MISSED) {
-		  animHash = 4;
+		  animIndex = 4;
 		  if (handState != STATE.TUTORIAL) {
 			  GameController.instance.Strikes += 1;
 		  }
@@ -271,7 +271,7 @@ public class HandController : MonoBehaviour {
 			}
 		  AudioController.instance.Missed();
 	  } else if (boop == BOOP.NORMAL) {
-		  animHash = 0;
+		  animIndex = 0;
 		  scoreValue = SCORENORMALBOOP;
 		  GameController.instance.UI.SpawnBoopText(LanguageManager.getText(Constants.LangId.boop), normalColor, scoreSpawnPoint, scoreSpawnRotation);
 		  AudioController.instance.Plus_1_2();
@@ -281,7 +281,7 @@ public class HandController : MonoBehaviour {
 		  string boopText;
 		  UnityEngine.Color32 boopColor;
 		  if (isUltimateStreak()) {
-			  animHash = 3;
+			  animIndex = 3;
 			  scoreValue = SCOREULTIMATESTREAKBOOP;
 			  int randomInt = UnityEngine.Random.Range(0,3);
 			  switch (randomInt)
@@ -307,14 +307,14 @@ public class HandController : MonoBehaviour {
 			  AudioController.instance.Plus_10();
 			  GameController.instance.LeaderBoardManager.OnRegisterAchievement(Constants.achievement10PerfectBoopsWithinOneSession);
 		  } else if (isPerfectStreak()) {
-			  animHash = 2;
+			  animIndex = 2;
 			  scoreValue = SCOREPERFECTSTREAKBOOP;
 			  boopText = UnityEngine.Random.Range(0, 2) == 0?LanguageManager.getText(Constants.LangId.perfect)+"!" : LanguageManager.getText(Constants.LangId.excellent)+"!";
 			  boopColor = this.perfectStreakColor;
 			  AudioController.instance.Plus_5();
 			  GameController.instance.LeaderBoardManager.OnRegisterAchievement(Constants.achievement5PerfectBoopsWithinOneSession);
 		  } else {
-			  animHash = 1;
+			  animIndex = 1;
 			  scoreValue = SCOREPERFECTBOOP;
 			  boopText = UnityEngine.Random.Range(0, 2) == 0?LanguageManager.getText(Constants.LangId.great) : LanguageManager.getText(Constants.LangId.bravo);
 			  boopColor = this.perfectColor;
@@ -329,11 +329,11 @@ public class HandController : MonoBehaviour {
 		  
 		  GameController.instance.UI.SpawnBoopText(boopText, boopColor, scoreSpawnPoint, scoreSpawnRotation);
 	  }
-		PlayBoopedAnimation(animHash);
+		PlayBoopedAnimation(animIndex);
 		checkAchievements();
 		// The bonus spawn check runs only for boops that scored, never for misses.
 		if (scoreValue > 0) {
-			AnimateBGParticles(animHash);
+			AnimateBGParticles(animIndex);
 			GameController.instance.UI.SpawnScore(scoreValue, scoreSpawnPoint, scoreSpawnRotation);
 			GameController.instance.Score += scoreValue;
 			
@@ -405,7 +405,7 @@ public class HandController : MonoBehaviour {
 	}
 	
 	private void resetHand() {
-		transform.position = frometh;
+		transform.position = fromPosition;
 		
 		GameController.GAMESTATE gameState = GameController.instance.GameState;
 		// Speed and rotation are re-rolled only outside the tutorial or from tutorial step 2.
@@ -422,10 +422,10 @@ public class HandController : MonoBehaviour {
 			// The nose reference is kept at the same rotation as the hand container.
 			GameController.instance.noseReference.localRotation = handContainer.localRotation;
 		}
-		frometh = begin.position;
+		fromPosition = begin.position;
 		// The z offset set in InitHand is kept here, and only x and y follow the current nose
 		// position.
-		untoeth = new Vector3(GameController.instance.nosePosition.x, GameController.instance.nosePosition.y, untoeth.z);
+		toPosition = new Vector3(GameController.instance.nosePosition.x, GameController.instance.nosePosition.y, toPosition.z);
 		timerForHandPingPong = 0;
 		isFirstTurnCompleted = false;
 		handLoop = HAND_LOOP.NONE;

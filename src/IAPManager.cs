@@ -77,8 +77,8 @@ public class IAPManager : MonoBehaviour {
 
 	public void getLocalCurrencyConversion(string ISOCountryCode)
 	{
-		string BASE_URL = "http://www.lanmetia.com/currency.php?from_currency="+ISOCountryCode+"&to_currency=USD";
-		WWW web = new WWW (BASE_URL);
+		string url = "http://www.lanmetia.com/currency.php?from_currency="+ISOCountryCode+"&to_currency=USD";
+		WWW web = new WWW (url);
 		StartCoroutine (WaitForRequest (web));
 		
 	}

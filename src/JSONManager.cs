@@ -73,17 +73,17 @@ public class JSONManager:MonoBehaviour {
 	}
 	
 	private void addCharacter(string key, SimpleJSON.JSONNode charnode) {
-		SimpleJSON.JSONArray multiplierArray = charnode["currencyUnlockIntervals"].AsArray;
-		int[] multiplierArr = new int[multiplierArray.Count];
-		for(int i = 0; i < multiplierArr.Length; i++) {
-			multiplierArr[i] = multiplierArray[i].AsInt;
+		SimpleJSON.JSONArray intervalNodes = charnode["currencyUnlockIntervals"].AsArray;
+		int[] unlockIntervals = new int[intervalNodes.Count];
+		for(int i = 0; i < unlockIntervals.Length; i++) {
+			unlockIntervals[i] = intervalNodes[i].AsInt;
 		}
 		
 		CharacterModel charToAdd = new CharacterModel((string)charnode["prefabName"], // prefab name 
 													  (string)charnode["playerName"], // player name
 													  (CharacterModel.PurchasableType)System.Enum.Parse(typeof(CharacterModel.PurchasableType), (string)charnode["purchaseType"]), // mapping enum string to type as purchase type recieved as string from backend
 													  charnode["position"].AsInt,
-													  multiplierArr,
+													  unlockIntervals,
 													  charnode["postUnlock"].AsInt,
 													  (string)charnode["url"], // url
 													  (string)charnode["dob"], // dob

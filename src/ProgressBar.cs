@@ -31,7 +31,7 @@ public class ProgressBar : MonoBehaviour {
     private Color32 normalColor = new Color32(255, 220, 220, 255);
     private STATE state = STATE.IDLE;
     private bool isStarAnimating = false;
-    private float t = 0;
+    private float targetValue = 0;
     
     private float unitValue;
     private int initialScore;
@@ -116,17 +116,17 @@ public class ProgressBar : MonoBehaviour {
 		
         if(state == STATE.ANIMATE)
         {
-			t = (GameController.instance.UI.Hud.hudScore - initialScore) * unitValue;
+			targetValue = (GameController.instance.UI.Hud.hudScore - initialScore) * unitValue;
 
-            if (this.progressbar.value < t && t > 0)
+            if (this.progressbar.value < targetValue && targetValue > 0)
             {
-                this.progressbar.value = Mathf.Lerp(this.progressbar.value, t, Time.deltaTime * FILL_SPEED);
+                this.progressbar.value = Mathf.Lerp(this.progressbar.value, targetValue, Time.deltaTime * FILL_SPEED);
                 showGlow();
 
                 // Lerp only nears its target, so within 0.02 it snaps to avoid crawling forever.
-                if (this.progressbar.value >= (t - 0.02f) && this.progressbar.value < t)
+                if (this.progressbar.value >= (targetValue - 0.02f) && this.progressbar.value < targetValue)
                 {
-                    this.progressbar.value = t;
+                    this.progressbar.value = targetValue;
                 }
             }
 			
@@ -155,7 +155,7 @@ public class ProgressBar : MonoBehaviour {
 			}
         }
 		
-		if(this.progressbar.value >= t)
+		if(this.progressbar.value >= targetValue)
 		{
 			hideGlow ();	
 		}

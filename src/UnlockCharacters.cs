@@ -133,12 +133,12 @@ public class UnlockCharacters : MonoBehaviour
         GameController.instance.LeaderBoardManager.OnRegisterAchievement(Constants.achievementLoveForAnimals);
     }
 
-    private void downloadCharacter(string str)
+    private void downloadCharacter(string charname)
     {
         // Bundle names are the lower-cased character name plus "_bundle", e.g. "Rex" gives
         // "rex_bundle".
-        AssetBundleController.DownloadAssetBundle(str.ToLower() + "_bundle");
-        showDownloadBar(str);
+        AssetBundleController.DownloadAssetBundle(charname.ToLower() + "_bundle");
+        showDownloadBar(charname);
     }
 
     private void showDownloadBar(string charname)
